@@ -57,3 +57,23 @@ static class Parts
         Application.DoEvents();
     }
 }
+
+static class Dialogs
+{
+    // Closes the next modal dialog that opens over the owner, such as a MessageBox.
+    public static void CloseNext(Form owner)
+    {
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f != owner && f.Visible && f.Modal)
+                {
+                    timer.Stop();
+                    f.Close();
+                    return;
+                }
+        };
+        timer.Start();
+    }
+}
