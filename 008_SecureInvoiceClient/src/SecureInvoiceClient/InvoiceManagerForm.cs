@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.Web.Services2.Security;
 using Microsoft.Web.Services2.Security.Tokens;
-using Microsoft.Web.Services2.Security.X509;
 using Microsoft.Web.Services2.Security.Policy;
 
 namespace SecureInvoiceClient

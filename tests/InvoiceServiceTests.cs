@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Net;
+using System.Web.Services.Protocols;
+using Microsoft.Web.Services2.Security.Policy;
+using Microsoft.Web.Services2.Security.Tokens;
+using Xunit;
+
+// 002 through 008's WSE proxies, against the host that host.sh starts.
+public class InvoiceServiceTests
+{
+    public static void Login(string user, string password)
+    {
+        PolicyEnforcementSecurityTokenCache.GlobalCache.Clear();
+        if (user != null)
+            PolicyEnforcementSecurityTokenCache.GlobalCache.Add(new UsernameToken(user, password, PasswordOption.SendPlainText));
+    }
+
+    public static DataRow Find(DataSet invoices, string description)
+    {
+        return invoices.Tables["Invoice"].Rows.Cast<DataRow>().FirstOrDefault(row => (string)row["Description"] == description);
+    }
+
+    [Fact]
+    public void InvoiceIsSubmittedApprovedAndPaidByTheRolesAllowed()
+    {
+        string description = "Prueba " + Guid.NewGuid();
+        Login("vera", "password");
+        new localhost1.SubmitInvoiceWse().Submit("Acme Test", description, 12.5);
+        string id = (string)Find(new localhost.ViewInvoicesWse().View(), description)["ID"];
+
+        var approve = new localhost2.ApproveInvoiceWse();
+        Assert.Contains("access denied", Assert.Throws<SoapException>(() => approve.Approve(id)).Message);
+        Login("carla", "password");
+        Assert.Contains("make sure it's been approved first", Assert.Throws<SoapException>(() => new localhost3.PayInvoiceWse().Pay(id)).Message);
+
+        Login("ned", "password");
+        approve.Approve(id);
+        Login("carla", "password");
+        new localhost3.PayInvoiceWse().Pay(id);
+        Assert.Null(Find(new localhost.ViewInvoicesWse().View(), description));
+    }
+
+    [Theory]
+    [InlineData("admin", "wrong", "could not be authenticated")]
+    [InlineData("nadie", "password", "could not be authenticated")]
+    [InlineData(null, null, "Missing signature")]
+    public void RequestWithoutAValidTokenIsRefused(string user, string password, string fault)
+    {
+        Login(user, password);
+        Assert.Contains(fault, Assert.Throws<SoapException>(() => new localhost.ViewInvoicesWse().View()).Message);
+    }
+
+    [Fact]
+    public void PlainHttpPostIsRefused()
+    {
+        var error = Assert.Throws<WebException>(() => new WebClient().UploadString(new localhost.ViewInvoicesWse().Url + "/View", ""));
+        string page = new System.IO.StreamReader(error.Response.GetResponseStream()).ReadToEnd();
+        Assert.Contains("Only SOAP requests are permitted.", page);
+    }
+}
