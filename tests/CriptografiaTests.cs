@@ -35,7 +35,7 @@ public class CriptografiaTests
             Parts.Field<TextBox>(form, "PasswordTextbox").Text = password;
             Parts.Field<TextBox>(form, "ConfirmTextbox").Text = confirm;
             if (!taken)
-                Dialogs.CloseNext(form);
+                Dialogs.OnNext(box => box.Close());
             Parts.Click(form, "OKButton");
             Assert.Equal(taken ? password : null, form.Password);
             Assert.Equal(taken ? password : "", Parts.Field<TextBox>(form, "PasswordTextbox").Text);

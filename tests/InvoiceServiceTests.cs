@@ -60,3 +60,45 @@ public class InvoiceServiceTests
         Assert.Contains("Only SOAP requests are permitted.", page);
     }
 }
+
+// 010 through the same WSE proxies, with the local accounts of stubs/accounts.txt.
+public class LocalAccountsServiceTests
+{
+    static T At010<T>(T proxy) where T : System.Web.Services.Protocols.SoapHttpClientProtocol
+    {
+        proxy.Url = proxy.Url.Replace("002_SecureInvoiceServiceA", "010_SecureInvoiceServiceA");
+        return proxy;
+    }
+
+    [Fact]
+    public void LocalGroupsGiveTheRoles()
+    {
+        InvoiceServiceTests.Login("usuario", "Usuario#1");
+        Assert.NotEmpty(At010(new localhost.ViewInvoicesWse()).View().Tables["Invoice"].Rows);
+        var submit = At010(new localhost1.SubmitInvoiceWse());
+        Assert.Contains("access denied!!!", Assert.Throws<SoapException>(() => submit.Submit("Acme", "Prueba", 1)).Message);
+
+        InvoiceServiceTests.Login("vendedor", "Vendedor#1");
+        submit.Submit("Acme", "Prueba", 1);
+
+        InvoiceServiceTests.Login("vera", "password");
+        Assert.Contains("could not be authenticated", Assert.Throws<SoapException>(() => submit.Submit("Acme", "Prueba", 1)).Message);
+    }
+}
+
+// 009 through the plain proxies, with no security.
+public class RouterServiceTests
+{
+    [Fact]
+    public void PlainProxiesSubmitApprovePayAndView()
+    {
+        string description = "Router " + Guid.NewGuid();
+        new localhost1.SubmitInvoice().Submit("Acme Router", description, 7);
+        DataRow row = InvoiceServiceTests.Find(new localhost.ViewInvoices().View(), description);
+        Assert.Equal("false", row["Approved"]);
+
+        new localhost2.ApproveInvoice().Approve((string)row["ID"]);
+        new localhost3.PayInvoice().Pay((string)row["ID"]);
+        Assert.Null(InvoiceServiceTests.Find(new localhost.ViewInvoices().View(), description));
+    }
+}

@@ -60,17 +60,17 @@ static class Parts
 
 static class Dialogs
 {
-    // Closes the next modal dialog that opens over the owner, such as a MessageBox.
-    public static void CloseNext(Form owner)
+    // Answers the next modal dialog that opens, such as a MessageBox, from inside its loop.
+    public static void OnNext(Action<Form> answer)
     {
         var timer = new Timer { Interval = 50 };
         timer.Tick += delegate
         {
             foreach (Form f in Application.OpenForms)
-                if (f != owner && f.Visible && f.Modal)
+                if (f.Visible && f.Modal)
                 {
                     timer.Stop();
-                    f.Close();
+                    answer(f);
                     return;
                 }
         };
