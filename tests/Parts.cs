@@ -48,11 +48,12 @@ static class Parts
         }
     }
 
-    // Shows the form and clicks the button held in the named field.
+    // Shows the form and clicks the button held in the named field, which takes the focus first.
     public static void Click(Form form, string button)
     {
         if (!form.Visible)
             form.Show();
+        Field<Button>(form, button).Focus();
         Field<Button>(form, button).PerformClick();
         Application.DoEvents();
     }
@@ -64,8 +65,11 @@ static class Dialogs
     public static void OnNext(Action<Form> answer)
     {
         var timer = new Timer { Interval = 50 };
+        int ticks = 0;
         timer.Tick += delegate
         {
+            if (++ticks > 200)
+                timer.Stop();
             foreach (Form f in Application.OpenForms)
                 if (f.Visible && f.Modal)
                 {

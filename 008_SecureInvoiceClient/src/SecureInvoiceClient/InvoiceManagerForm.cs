@@ -157,6 +157,9 @@ namespace SecureInvoiceClient
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
+			// An empty source until View binds the invoices: Mono's DataGrid throws when it loses
+			// the focus with no source.
+			dataGrid1.DataSource = new DataSet();
 		}
 
 		private void ConfigureProxy(Microsoft.Web.Services2.WebServicesClientProtocol proxy)
