@@ -10,7 +10,7 @@ public class InvoiceClientTests
     {
         DataGrid grid = Parts.Field<DataGrid>(form, "dataGrid1");
         DataTable invoices = ((DataSet)grid.DataSource).Tables["Invoice"];
-        DataRow row = InvoiceServiceTests.Find(invoices.DataSet, description);
+        DataRow row = Invoices.Find(invoices.DataSet, description);
         if (row != null)
             grid.CurrentRowIndex = invoices.Rows.IndexOf(row);
         return row;

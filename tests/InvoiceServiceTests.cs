@@ -7,8 +7,8 @@ using Microsoft.Web.Services2.Security.Policy;
 using Microsoft.Web.Services2.Security.Tokens;
 using Xunit;
 
-// 002 through 008's WSE proxies, against the host that host.sh starts.
-public class InvoiceServiceTests
+// The client's token, as 008's ConfigureProxy sets it, and an invoice found by its description.
+static class Invoices
 {
     public static void Login(string user, string password)
     {
@@ -21,25 +21,29 @@ public class InvoiceServiceTests
     {
         return invoices.Tables["Invoice"].Rows.Cast<DataRow>().FirstOrDefault(row => (string)row["Description"] == description);
     }
+}
 
+// 002 through 008's WSE proxies, against the host that host.sh starts.
+public class InvoiceServiceTests
+{
     [Fact]
     public void InvoiceIsSubmittedApprovedAndPaidByTheRolesAllowed()
     {
         string description = "Prueba " + Guid.NewGuid();
-        Login("vera", "password");
+        Invoices.Login("vera", "password");
         new localhost1.SubmitInvoiceWse().Submit("Acme Test", description, 12.5);
-        string id = (string)Find(new localhost.ViewInvoicesWse().View(), description)["ID"];
+        string id = (string)Invoices.Find(new localhost.ViewInvoicesWse().View(), description)["ID"];
 
         var approve = new localhost2.ApproveInvoiceWse();
         Assert.Contains("access denied", Assert.Throws<SoapException>(() => approve.Approve(id)).Message);
-        Login("carla", "password");
+        Invoices.Login("carla", "password");
         Assert.Contains("make sure it's been approved first", Assert.Throws<SoapException>(() => new localhost3.PayInvoiceWse().Pay(id)).Message);
 
-        Login("ned", "password");
+        Invoices.Login("ned", "password");
         approve.Approve(id);
-        Login("carla", "password");
+        Invoices.Login("carla", "password");
         new localhost3.PayInvoiceWse().Pay(id);
-        Assert.Null(Find(new localhost.ViewInvoicesWse().View(), description));
+        Assert.Null(Invoices.Find(new localhost.ViewInvoicesWse().View(), description));
     }
 
     [Theory]
@@ -48,7 +52,7 @@ public class InvoiceServiceTests
     [InlineData(null, null, "Missing signature")]
     public void RequestWithoutAValidTokenIsRefused(string user, string password, string fault)
     {
-        Login(user, password);
+        Invoices.Login(user, password);
         Assert.Contains(fault, Assert.Throws<SoapException>(() => new localhost.ViewInvoicesWse().View()).Message);
     }
 
@@ -73,15 +77,15 @@ public class LocalAccountsServiceTests
     [Fact]
     public void LocalGroupsGiveTheRoles()
     {
-        InvoiceServiceTests.Login("usuario", "Usuario#1");
+        Invoices.Login("usuario", "Usuario#1");
         Assert.NotEmpty(At010(new localhost.ViewInvoicesWse()).View().Tables["Invoice"].Rows);
         var submit = At010(new localhost1.SubmitInvoiceWse());
         Assert.Contains("access denied!!!", Assert.Throws<SoapException>(() => submit.Submit("Acme", "Prueba", 1)).Message);
 
-        InvoiceServiceTests.Login("vendedor", "Vendedor#1");
+        Invoices.Login("vendedor", "Vendedor#1");
         submit.Submit("Acme", "Prueba", 1);
 
-        InvoiceServiceTests.Login("vera", "password");
+        Invoices.Login("vera", "password");
         Assert.Contains("could not be authenticated", Assert.Throws<SoapException>(() => submit.Submit("Acme", "Prueba", 1)).Message);
     }
 }
@@ -94,11 +98,11 @@ public class RouterServiceTests
     {
         string description = "Router " + Guid.NewGuid();
         new localhost1.SubmitInvoice().Submit("Acme Router", description, 7);
-        DataRow row = InvoiceServiceTests.Find(new localhost.ViewInvoices().View(), description);
+        DataRow row = Invoices.Find(new localhost.ViewInvoices().View(), description);
         Assert.Equal("false", row["Approved"]);
 
         new localhost2.ApproveInvoice().Approve((string)row["ID"]);
         new localhost3.PayInvoice().Pay((string)row["ID"]);
-        Assert.Null(InvoiceServiceTests.Find(new localhost.ViewInvoices().View(), description));
+        Assert.Null(Invoices.Find(new localhost.ViewInvoices().View(), description));
     }
 }
