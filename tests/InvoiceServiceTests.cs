@@ -49,6 +49,7 @@ public class InvoiceServiceTests
     [Theory]
     [InlineData("admin", "wrong", "could not be authenticated")]
     [InlineData("nadie", "password", "could not be authenticated")]
+    [InlineData("usuario", "password", "could not be authenticated")]
     [InlineData(null, null, "Missing signature")]
     public void RequestWithoutAValidTokenIsRefused(string user, string password, string fault)
     {

@@ -3,6 +3,7 @@ using Microsoft.Web.Services2.Security.Tokens;
 using System.Collections;
 using System.Security.Principal;
 using System.Net;  //for Dns
+using System.Web.Configuration;
 
 namespace SecureInvoiceServiceA
 {
@@ -40,10 +41,10 @@ namespace SecureInvoiceServiceA
 					break;
 
 				default:
-					base.AuthenticateToken(token);
-					break;
+					return base.AuthenticateToken(token);
 			}
-			return "password";
+			// Each account's password is the appSetting "Password.<name>" of Web.config.
+			return WebConfigurationManager.AppSettings["Password." + token.Username];
 		}
 	}
 }
