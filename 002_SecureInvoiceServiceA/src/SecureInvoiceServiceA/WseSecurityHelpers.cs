@@ -26,7 +26,8 @@ namespace SecureInvoiceServiceA
 
 			foreach(SecurityToken securityToken in context.Security.Tokens)
 			{
-				return (UsernameToken)securityToken; //Return the first one found.
+				if(securityToken is UsernameToken)
+					return (UsernameToken)securityToken; //Return the first one found.
 			}
 			throw new System.Exception("UsernameToken not supplied");
 

@@ -12,8 +12,7 @@ namespace SecureInvoiceServiceA {
 public class WseSecurityHelpers {
 
     /// <summary>
-    /// Returns the first token of the request; a token of another type fails the cast with an
-    /// InvalidCastException rather than a SOAP fault.
+    /// Returns the first UsernameToken of the request; tokens of other types are skipped.
     /// </summary>
     public static UsernameToken GetUsernameToken(SoapContext context) {
         // Grab the Username Token from the request
@@ -26,9 +25,10 @@ public class WseSecurityHelpers {
             throw new SoapException("Soap Token no especificado", SoapException.ClientFaultCode);
         }
         foreach (SecurityToken st in context.Security.Tokens) {
-            return (UsernameToken)st;
+            if (st is UsernameToken)
+                return (UsernameToken)st;
         }
-        // Reached only if the collection yields nothing despite a nonzero count.
+        // Reached when none of the tokens is a UsernameToken.
         throw new Exception("UsernameToken no provisto!!!");
 
     }
