@@ -24,51 +24,60 @@ public class InvoiceManager
 
 	public static void Submit(string vendor, string desc, double amount)
 	{
-		XmlNode invoice = doc.CreateElement("Invoice");
-		doc.DocumentElement.AppendChild(invoice);
+		lock(doc)
+		{
+			XmlNode invoice = doc.CreateElement("Invoice");
+			doc.DocumentElement.AppendChild(invoice);
 		
-		XmlNode node = doc.CreateElement("ID");
-		node.InnerText = (id++).ToString();
-		invoice.AppendChild(node);
+			XmlNode node = doc.CreateElement("ID");
+			node.InnerText = (id++).ToString();
+			invoice.AppendChild(node);
 
-		node = doc.CreateElement("Vendor");
-		node.InnerText = vendor;
-		invoice.AppendChild(node);
+			node = doc.CreateElement("Vendor");
+			node.InnerText = vendor;
+			invoice.AppendChild(node);
 
-		node = doc.CreateElement("Description");
-		node.InnerText = desc;
-		invoice.AppendChild(node);
+			node = doc.CreateElement("Description");
+			node.InnerText = desc;
+			invoice.AppendChild(node);
 
-		node = doc.CreateElement("Amount");
-		node.InnerText = amount.ToString();
-		invoice.AppendChild(node);
+			node = doc.CreateElement("Amount");
+			node.InnerText = amount.ToString();
+			invoice.AppendChild(node);
 
-		node = doc.CreateElement("Approved");
-		node.InnerText = "false";
-		invoice.AppendChild(node);
+			node = doc.CreateElement("Approved");
+			node.InnerText = "false";
+			invoice.AppendChild(node);
+		}
 	}
 
 	public static void Pay(string id)
 	{
-		XmlNode node = null;
-		int invoiceId;
-		if(int.TryParse(id, out invoiceId))
-			node = doc.SelectSingleNode(string.Format("/Invoices/Invoice[ID={0}][Approved='true']", invoiceId));
-		if(node!=null)
-			node.ParentNode.RemoveChild(node);
-		else
-			throw new Exception("unable to pay invoice (make sure it's been approved first)");
+		lock(doc)
+		{
+			XmlNode node = null;
+			int invoiceId;
+			if(int.TryParse(id, out invoiceId))
+				node = doc.SelectSingleNode(string.Format("/Invoices/Invoice[ID={0}][Approved='true']", invoiceId));
+			if(node!=null)
+				node.ParentNode.RemoveChild(node);
+			else
+				throw new Exception("unable to pay invoice (make sure it's been approved first)");
+		}
 	}
 
 	public static void Approve(string id)
 	{
-		XmlNode node = null;
-		int invoiceId;
-		if(int.TryParse(id, out invoiceId))
-			node = doc.SelectSingleNode(string.Format("/Invoices/Invoice[ID={0}]/Approved", invoiceId));
-		if(node!=null)
-			node.InnerText = "true";
-		else
-			throw new Exception("unable to approve invoice");
+		lock(doc)
+		{
+			XmlNode node = null;
+			int invoiceId;
+			if(int.TryParse(id, out invoiceId))
+				node = doc.SelectSingleNode(string.Format("/Invoices/Invoice[ID={0}]/Approved", invoiceId));
+			if(node!=null)
+				node.InnerText = "true";
+			else
+				throw new Exception("unable to approve invoice");
+		}
 	}
 }

@@ -32,56 +32,65 @@ public class InvoiceManager
 
     public static void Submit(string vendor, string desc, double amount)
     {
-        XmlNode invoice = doc.CreateElement("Invoice");
-        doc.DocumentElement.AppendChild(invoice);
+        lock (doc)
+        {
+            XmlNode invoice = doc.CreateElement("Invoice");
+            doc.DocumentElement.AppendChild(invoice);
 
-        XmlNode n = doc.CreateElement("ID");
-        n.InnerText = (id++).ToString();
-        invoice.AppendChild(n);
+            XmlNode n = doc.CreateElement("ID");
+            n.InnerText = (id++).ToString();
+            invoice.AppendChild(n);
 
-        n = doc.CreateElement("Vendor");
-        n.InnerText = vendor;
-        invoice.AppendChild(n);
+            n = doc.CreateElement("Vendor");
+            n.InnerText = vendor;
+            invoice.AppendChild(n);
 
-        n = doc.CreateElement("Description");
-        n.InnerText = desc;
-        invoice.AppendChild(n);
+            n = doc.CreateElement("Description");
+            n.InnerText = desc;
+            invoice.AppendChild(n);
 
-        n = doc.CreateElement("Amount");
-        n.InnerText = amount.ToString();
-        invoice.AppendChild(n);
+            n = doc.CreateElement("Amount");
+            n.InnerText = amount.ToString();
+            invoice.AppendChild(n);
 
-        n = doc.CreateElement("Approved");
-        n.InnerText = "false";
-        invoice.AppendChild(n);
+            n = doc.CreateElement("Approved");
+            n.InnerText = "false";
+            invoice.AppendChild(n);
+        }
     }
 
     public static void Pay(string id)
     {
-        XmlNode n = null;
-        int invoiceId;
-        if (int.TryParse(id, out invoiceId))
-            n = doc.SelectSingleNode(
-                string.Format("/Invoices/Invoice[ID={0}][Approved='true']", invoiceId)
-            );
-        if (n != null)
-            n.ParentNode.RemoveChild(n);
-        else
-            throw new Exception("unable to pay invoice (make sure it's been approved first)");
+        lock (doc)
+        {
+            XmlNode n = null;
+            int invoiceId;
+            if (int.TryParse(id, out invoiceId))
+                n = doc.SelectSingleNode(
+                    string.Format("/Invoices/Invoice[ID={0}][Approved='true']", invoiceId)
+                );
+            if (n != null)
+                n.ParentNode.RemoveChild(n);
+            else
+                throw new Exception("unable to pay invoice (make sure it's been approved first)");
+        }
     }
 
     public static void Approve(string id)
     {
-        XmlNode n = null;
-        int invoiceId;
-        if (int.TryParse(id, out invoiceId))
-            n = doc.SelectSingleNode(
-                string.Format("/Invoices/Invoice[ID={0}]/Approved", invoiceId)
-            );
-        if (n != null)
-            n.InnerText = "true";
-        else
-            throw new Exception("unable to approve invoice");
+        lock (doc)
+        {
+            XmlNode n = null;
+            int invoiceId;
+            if (int.TryParse(id, out invoiceId))
+                n = doc.SelectSingleNode(
+                    string.Format("/Invoices/Invoice[ID={0}]/Approved", invoiceId)
+                );
+            if (n != null)
+                n.InnerText = "true";
+            else
+                throw new Exception("unable to approve invoice");
+        }
 
     }
 }
@@ -145,7 +154,8 @@ namespace RouterService
         public DataSet View() {
             DataSet ds = new DataSet();
             XmlReader reader = new XmlNodeReader(InvoiceManager.doc);
-            ds.ReadXml(reader);
+            lock (InvoiceManager.doc)
+                ds.ReadXml(reader);
             return ds;
         }
     }

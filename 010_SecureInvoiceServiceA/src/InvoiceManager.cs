@@ -28,64 +28,70 @@ public class InvoiceManager {
 
     public static void Submit(string vendor, string desc, double amount) {
 
-        XmlNode invoice, node;
-        invoice = doc.CreateElement("Invoice");
-        doc.DocumentElement.AppendChild(invoice);
+        lock (doc) {
+            XmlNode invoice, node;
+            invoice = doc.CreateElement("Invoice");
+            doc.DocumentElement.AppendChild(invoice);
 
-        node = doc.CreateElement("ID");
-        // IDs come from a static counter, so they keep rising and a paid (removed) invoice's ID is
-        // never reused.
-        node.InnerText = (id++).ToString();
-        invoice.AppendChild(node);
+            node = doc.CreateElement("ID");
+            // IDs come from a static counter, so they keep rising and a paid (removed) invoice's ID is
+            // never reused.
+            node.InnerText = (id++).ToString();
+            invoice.AppendChild(node);
 
-        node = doc.CreateElement("Vendor");
-        node.InnerText = vendor;
-        invoice.AppendChild(node);
+            node = doc.CreateElement("Vendor");
+            node.InnerText = vendor;
+            invoice.AppendChild(node);
 
-        node = doc.CreateElement("Description");
-        node.InnerText = desc;
-        invoice.AppendChild(node);
+            node = doc.CreateElement("Description");
+            node.InnerText = desc;
+            invoice.AppendChild(node);
 
-        node = doc.CreateElement("Amount");
-        // Formatted with the current culture, so the stored text depends on the server's locale
-        // settings.
-        node.InnerText = amount.ToString();
-        invoice.AppendChild(node);
+            node = doc.CreateElement("Amount");
+            // Formatted with the current culture, so the stored text depends on the server's locale
+            // settings.
+            node.InnerText = amount.ToString();
+            invoice.AppendChild(node);
 
-        node = doc.CreateElement("Approved");
-        node.InnerText = "false";
-        invoice.AppendChild(node);
+            node = doc.CreateElement("Approved");
+            node.InnerText = "false";
+            invoice.AppendChild(node);
+        }
 
     }
 
     public static void Pay(string id) {
-        XmlNode invoice = null;
-        int number;
-        // Only an integer ID is put into the XPath; a non-numeric or empty id leaves invoice null
-        // and ends in the exception below.
-        if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)) {
-            // Matches only approved invoices, so an unapproved one cannot be paid.
-            invoice = doc.SelectSingleNode(
-                String.Format("/Invoices/Invoice[ID={0}][Approved='true']", number.ToString(CultureInfo.InvariantCulture)));
-        }
-        if (invoice != null) {
-            invoice.ParentNode.RemoveChild(invoice);
-        } else {
-            throw new Exception("unable to pay invoice (make sure it's been approved first)");
+        lock (doc) {
+            XmlNode invoice = null;
+            int number;
+            // Only an integer ID is put into the XPath; a non-numeric or empty id leaves invoice null
+            // and ends in the exception below.
+            if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)) {
+                // Matches only approved invoices, so an unapproved one cannot be paid.
+                invoice = doc.SelectSingleNode(
+                    String.Format("/Invoices/Invoice[ID={0}][Approved='true']", number.ToString(CultureInfo.InvariantCulture)));
+            }
+            if (invoice != null) {
+                invoice.ParentNode.RemoveChild(invoice);
+            } else {
+                throw new Exception("unable to pay invoice (make sure it's been approved first)");
+            }
         }
     }
 
     public static void Approve(string id) {
-        XmlNode invoice = null;
-        int number;
-        if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)) {
-            invoice = doc.SelectSingleNode(
-                String.Format("/Invoices/Invoice[ID={0}]/Approved", number.ToString(CultureInfo.InvariantCulture)));
-        }
-        if (invoice != null) {
-            invoice.InnerText = "true";
-        } else {
-            throw new Exception("unable to approve invoice");
+        lock (doc) {
+            XmlNode invoice = null;
+            int number;
+            if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)) {
+                invoice = doc.SelectSingleNode(
+                    String.Format("/Invoices/Invoice[ID={0}]/Approved", number.ToString(CultureInfo.InvariantCulture)));
+            }
+            if (invoice != null) {
+                invoice.InnerText = "true";
+            } else {
+                throw new Exception("unable to approve invoice");
+            }
         }
     }
 

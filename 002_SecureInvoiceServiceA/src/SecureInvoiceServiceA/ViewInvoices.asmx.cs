@@ -26,7 +26,8 @@ namespace SecureInvoiceServiceA
 
 			DataSet ds = new DataSet();
 			XmlReader reader = new XmlNodeReader(InvoiceManager.doc);
-			ds.ReadXml(reader);
+			lock(InvoiceManager.doc)
+				ds.ReadXml(reader);
 			return ds;
 		}
 	}

@@ -28,7 +28,9 @@ public class ViewInvoices : WebService {
         // pay and approve have left.
         DataSet ds = new DataSet();
         XmlReader reader = new XmlNodeReader(InvoiceManager.doc);
-        ds.ReadXml(reader);
+        lock (InvoiceManager.doc) {
+            ds.ReadXml(reader);
+        }
         return ds;
     }
 
