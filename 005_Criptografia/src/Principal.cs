@@ -148,16 +148,18 @@ namespace Criptografia
             try
             {
                 // Usamos el control File Save para obtener el nombre de archivo
-                SaveFileDialog MainSaveDlg = new SaveFileDialog();
-                MainSaveDlg.InitialDirectory = ".";
-                MainSaveDlg.AddExtension = true;
-                MainSaveDlg.Filter = "Archivos de Texto Encriptados (*.bin)|*.bin|All files (*.*)|*.*" ;
-                if (MainSaveDlg.ShowDialog() == DialogResult.OK)
+                using (SaveFileDialog MainSaveDlg = new SaveFileDialog())
                 {
-                    // Pedimos el password
-                    PasswordEncForm PEForm = new PasswordEncForm();
-                    if (PEForm.ShowDialog() == DialogResult.OK)
-                        encryptData(PEForm.Password, MainTextBox.Text, MainSaveDlg.FileName);
+                    MainSaveDlg.InitialDirectory = ".";
+                    MainSaveDlg.AddExtension = true;
+                    MainSaveDlg.Filter = "Archivos de Texto Encriptados (*.bin)|*.bin|All files (*.*)|*.*" ;
+                    if (MainSaveDlg.ShowDialog() == DialogResult.OK)
+                    {
+                        // Pedimos el password
+                        using (PasswordEncForm PEForm = new PasswordEncForm())
+                            if (PEForm.ShowDialog() == DialogResult.OK)
+                                encryptData(PEForm.Password, MainTextBox.Text, MainSaveDlg.FileName);
+                    }
                 }
                 
             }
@@ -173,16 +175,18 @@ namespace Criptografia
             try
             {
                 // Usamos el control OpenFileDialog para obtener el nombre de archivo
-                OpenFileDialog MainOpenDlg = new OpenFileDialog();
-                MainOpenDlg.InitialDirectory = ".";
-                MainOpenDlg.AddExtension = true;
-                MainOpenDlg.Filter = "Archivos de Texto Encriptados (*.bin)|*.bin|All files (*.*)|*.*" ;
-                if (MainOpenDlg.ShowDialog() == DialogResult.OK)
+                using (OpenFileDialog MainOpenDlg = new OpenFileDialog())
                 {
-                    // Pedimos el password
-                    PasswordDecForm PDForm = new PasswordDecForm();
-                    if (PDForm.ShowDialog() == DialogResult.OK)
-                        MainTextBox.Text = decryptData(PDForm.Password, MainOpenDlg.FileName);
+                    MainOpenDlg.InitialDirectory = ".";
+                    MainOpenDlg.AddExtension = true;
+                    MainOpenDlg.Filter = "Archivos de Texto Encriptados (*.bin)|*.bin|All files (*.*)|*.*" ;
+                    if (MainOpenDlg.ShowDialog() == DialogResult.OK)
+                    {
+                        // Pedimos el password
+                        using (PasswordDecForm PDForm = new PasswordDecForm())
+                            if (PDForm.ShowDialog() == DialogResult.OK)
+                                MainTextBox.Text = decryptData(PDForm.Password, MainOpenDlg.FileName);
+                    }
                 }
             }
 
@@ -273,10 +277,18 @@ namespace Criptografia
             int data = 0;
             byte [] newdata = new byte[256];
             
-            do {
-                data = cyptostreamDecr.Read(newdata, 0, 256);
-                objMemStrm.Write(newdata, 0, data);
-            } while (data > 0);
+            // Una contraseña incorrecta hace fallar la lectura; el archivo se cierra igual
+            try
+            {
+                do {
+                    data = cyptostreamDecr.Read(newdata, 0, 256);
+                    objMemStrm.Write(newdata, 0, data);
+                } while (data > 0);
+            }
+            finally
+            {
+                fsRead.Close();
+            }
 
             cyptostreamDecr.Close();
             objMemStrm.Close();
