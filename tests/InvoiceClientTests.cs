@@ -34,6 +34,13 @@ public class InvoiceClientTests
             Parts.Click(form, "btnView");
             Assert.Equal("Invoice", Parts.Field<DataGrid>(form, "dataGrid1").DataMember);
 
+            // A New Invoice dialog closed without OK submits nothing.
+            int count = ((DataSet)Parts.Field<DataGrid>(form, "dataGrid1").DataSource).Tables["Invoice"].Rows.Count;
+            Dialogs.OnNext(item => item.Close());
+            Parts.Click(form, "btnSubmit");
+            Parts.Click(form, "btnView");
+            Assert.Equal(count, ((DataSet)Parts.Field<DataGrid>(form, "dataGrid1").DataSource).Tables["Invoice"].Rows.Count);
+
             Dialogs.OnNext(item =>
             {
                 Parts.Field<TextBox>(item, "txtVendor").Text = "Acme Cliente";
@@ -53,6 +60,20 @@ public class InvoiceClientTests
             Assert.Equal("true", Select(form, description)["Approved"]);
             Parts.Click(form, "btnPay");
             Assert.Null(Select(form, description));
+        }
+    }
+
+    [Fact]
+    public void NewInvoiceKeepsAnAmountThatIsNotANumberOpen()
+    {
+        using (var item = new NewInvoiceForm())
+        {
+            Parts.Field<TextBox>(item, "txtAmount").Text = "doce";
+            string error = null;
+            Dialogs.OnNext(box => { error = box.Text; box.Close(); });
+            Parts.Click(item, "button1");
+            Assert.Equal("Invoice Error", error);
+            Assert.True(item.Visible);
         }
     }
 }

@@ -188,7 +188,8 @@ namespace SecureInvoiceClient
 			try
 			{
 				NewInvoiceForm itemForm = new NewInvoiceForm();
-				itemForm.ShowDialog(this);
+				if(itemForm.ShowDialog(this) != DialogResult.OK)
+					return;
 
 				localhost1.SubmitInvoiceWse service = new localhost1.SubmitInvoiceWse();
 				ConfigureProxy(service);

@@ -142,7 +142,13 @@ namespace SecureInvoiceClient
 		{
 			Vendor = txtVendor.Text;
 			Description = txtDesc.Text;
-			Amount = double.Parse(txtAmount.Text);
+			if(!double.TryParse(txtAmount.Text, out Amount))
+			{
+				MessageBox.Show(this, "The amount must be a number.", "Invoice Error",
+								MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 	}
