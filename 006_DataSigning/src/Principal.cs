@@ -287,6 +287,7 @@ namespace DataSigning
 			// The signature is computed once over DatosOriginales and kept in Firma. Both verify
 			// buttons reuse it, so any new sample data must be signed again before it is checked.
 			Firma = RSA.SignData( DatosOriginales, "SHA1" );
+			RSA.Dispose();
 			SignatureTextBox.Text = formatBytes( Firma );
 		}
 		
@@ -303,6 +304,7 @@ namespace DataSigning
 			{
 				RSACryptoServiceProvider RSA = cargarLlaveTest( "..\\..\\PublicKey.xml" );
 				bool valid = RSA.VerifyData( DatosOriginales, "SHA1", Firma );
+				RSA.Dispose();
 				if( valid )
 					ResultLabel.Text = "Resultado: Verificación de Firma ha sido Exitosa";
 				else
@@ -325,6 +327,7 @@ namespace DataSigning
 				// This is expected to fail because the hash covers every byte: the one changed
 				// byte makes the SHA1 digest differ.
 				bool valid = RSA.VerifyData( DatosAlterados, "SHA1", Firma );
+				RSA.Dispose();
 				if( valid )
 					ResultLabel.Text = "Resultado: Verificación de Firma ha sido Exitosa";
 				else

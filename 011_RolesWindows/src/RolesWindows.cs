@@ -85,6 +85,7 @@ namespace RolesWindows
 
 			//mostrar los resultados en la etiqueta asignada.
 			Resultados.Text = OutputBuilder.ToString();
+			CurrentIdentity.Dispose();
 		}
     }
 }
