@@ -21,8 +21,6 @@ namespace TypeSafety
 
             // Keeps the console window open until Enter is pressed.
             Console.ReadLine(); // Le hace poner Enter para finalizar.
-
-            string ua;
         }
         // Este método comprueba si dos referencias hacen referencia a la misma instancia.
         static void CompararReferencias(object o1, object o2)
