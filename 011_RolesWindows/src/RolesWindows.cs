@@ -21,12 +21,45 @@ namespace RolesWindows
 
 		protected override void Dispose( bool disposing )
 		{
-			if( disposing && components != null ) components.Dispose(); base.Dispose( disposing );
+			if( disposing && components != null )
+				components.Dispose();
+			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()
 		{
-			this.btnEjecutar = new System.Windows.Forms.Button(); this.Resultados = new System.Windows.Forms.Label(); this.btnSalir = new System.Windows.Forms.Button(); this.SuspendLayout(); this.btnEjecutar.Font = new System.Drawing.Font("Arial", 12.0F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular)), ((System.Drawing.GraphicsUnit)(System.Drawing.GraphicsUnit.Point)), ((System.Byte)(0))); this.btnEjecutar.Location = new System.Drawing.Point(16, 16); this.btnEjecutar.Name = "btnEjecutar"; this.btnEjecutar.Size = new System.Drawing.Size(560, 32); this.btnEjecutar.TabIndex = 0; this.btnEjecutar.Text = "Ver Información de Seguridad Basada en Roles Windows"; this.btnEjecutar.Click += new System.EventHandler(this.btnEjecutar_Click); this.Resultados.Font = new System.Drawing.Font("Arial", 12.0F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular)), ((System.Drawing.GraphicsUnit)(System.Drawing.GraphicsUnit.Point)), ((System.Byte)(0))); this.Resultados.Location = new System.Drawing.Point(16, 56); this.Resultados.Name = "Resultados"; this.Resultados.Size = new System.Drawing.Size(560, 192); this.Resultados.TabIndex = 1; this.btnSalir.Location = new System.Drawing.Point(496, 264); this.btnSalir.Name = "btnSalir"; this.btnSalir.TabIndex = 2; this.btnSalir.Text = "Salir"; this.btnSalir.Click += new System.EventHandler(this.btnSalir_Click); this.AutoScaleBaseSize = new System.Drawing.Size(5, 13); this.ClientSize = new System.Drawing.Size(594, 296); this.Controls.Add(this.btnSalir); this.Controls.Add(this.Resultados); this.Controls.Add(this.btnEjecutar); this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog; this.MaximizeBox = false; this.MinimizeBox = false; this.Name = "RolesWindows"; this.Text = "Role-Based Security (Windows)"; this.ResumeLayout(false);
+			this.btnEjecutar = new System.Windows.Forms.Button();
+			this.Resultados = new System.Windows.Forms.Label();
+			this.btnSalir = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			this.btnEjecutar.Font = new System.Drawing.Font("Arial", 12.0F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular)), ((System.Drawing.GraphicsUnit)(System.Drawing.GraphicsUnit.Point)), ((System.Byte)(0)));
+			this.btnEjecutar.Location = new System.Drawing.Point(16, 16);
+			this.btnEjecutar.Name = "btnEjecutar";
+			this.btnEjecutar.Size = new System.Drawing.Size(560, 32);
+			this.btnEjecutar.TabIndex = 0;
+			this.btnEjecutar.Text = "Ver Información de Seguridad Basada en Roles Windows";
+			this.btnEjecutar.Click += new System.EventHandler(this.btnEjecutar_Click);
+			this.Resultados.Font = new System.Drawing.Font("Arial", 12.0F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular)), ((System.Drawing.GraphicsUnit)(System.Drawing.GraphicsUnit.Point)), ((System.Byte)(0)));
+			this.Resultados.Location = new System.Drawing.Point(16, 56);
+			this.Resultados.Name = "Resultados";
+			this.Resultados.Size = new System.Drawing.Size(560, 192);
+			this.Resultados.TabIndex = 1;
+			this.btnSalir.Location = new System.Drawing.Point(496, 264);
+			this.btnSalir.Name = "btnSalir";
+			this.btnSalir.TabIndex = 2;
+			this.btnSalir.Text = "Salir";
+			this.btnSalir.Click += new System.EventHandler(this.btnSalir_Click);
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(594, 296);
+			this.Controls.Add(this.btnSalir);
+			this.Controls.Add(this.Resultados);
+			this.Controls.Add(this.btnEjecutar);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "RolesWindows";
+			this.Text = "Role-Based Security (Windows)";
+			this.ResumeLayout(false);
 		}
 
 		/// <summary>
