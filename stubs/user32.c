@@ -15,7 +15,7 @@ static Display *open_display(void)
     return display;
 }
 
-int EnumWindows(CallBack callback, int *ip)
+int EnumWindows(CallBack callback, int *lParam)
 {
     Window root, parent, *children = NULL;
     unsigned int count, i;

@@ -114,17 +114,17 @@ namespace RequerirUnmanagedCode
 			// Cleared first so that repeated clicks do not add the titles again.
 			listBox1.Items.Clear();
 
-			int error;
+			int lParam;
 			// EnumWindows calls Report for each top-level window before it returns, on this UI
 			// thread, so Report can add to the list box directly.
-			WindowsEnumerator.EnumWindows(new CallBack(this.Report), out error);
+			WindowsEnumerator.EnumWindows(new CallBack(this.Report), out lParam);
 		}
 	}
 
 	class WindowsEnumerator 
 	{
 		[DllImport("user32.dll")]
-		public static extern bool EnumWindows(CallBack callback , out int ip);
+		public static extern bool EnumWindows(CallBack callback , out int lParam);
 
 		[DllImport("user32.dll")]
 		public static extern bool GetWindowText(int hwnd, StringBuilder name, int maxCnt);
