@@ -270,7 +270,7 @@ namespace Criptografia
             // Declaramos y creamos el stream para desencriptar los datos hacia un objeto
             // en memoria CryptoStream.
             MemoryStream objMemStrm = new MemoryStream();
-            CryptoStream cyptostreamDecr = new CryptoStream(fsRead,
+            CryptoStream cryptostreamDecr = new CryptoStream(fsRead,
                 rij.CreateDecryptor(), CryptoStreamMode.Read);
                 
             // Desencriptamos los datos
@@ -281,7 +281,7 @@ namespace Criptografia
             try
             {
                 do {
-                    data = cyptostreamDecr.Read(newdata, 0, 256);
+                    data = cryptostreamDecr.Read(newdata, 0, 256);
                     objMemStrm.Write(newdata, 0, data);
                 } while (data > 0);
             }
@@ -290,7 +290,7 @@ namespace Criptografia
                 fsRead.Close();
             }
 
-            cyptostreamDecr.Close();
+            cryptostreamDecr.Close();
             objMemStrm.Close();
 
             byte [] Data   = objMemStrm.ToArray();  // convert to byte []
